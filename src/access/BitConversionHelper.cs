@@ -42,10 +42,9 @@ namespace ElineApp.access
 
         public static string ToHexString(byte[] value, string separator = "")
         {
-            // Format X drops the leading zero, so 0x0A becomes "A" and byte boundaries cannot be
-            // recovered without a separator.
+            // Two digits a byte, so 0x01 0x0A becomes "010A".
             return string.Join(separator,
-                               value.Select(v => string.Format("{0:X}", v))
+                               value.Select(v => string.Format("{0:X2}", v))
                 );
         }
 

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Interactivity;
-using Microsoft.Practices.Prism.ViewModel;
 using ElineApp.model.validation;
 
 namespace ElineApp.model

@@ -2,8 +2,6 @@ using System;
 using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Interactivity;
-using Microsoft.Practices.Prism.ViewModel;
 using System.Linq;
 using System.Xml.Linq;
 using log4net;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Interactivity;
-using Microsoft.Practices.Prism.ViewModel;
 
 namespace ElineApp.model.validation
 {
