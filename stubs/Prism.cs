@@ -1,4 +1,4 @@
-// Stand-in for Prism (not served here): only the BindableBase and DelegateCommand<T> members that ElineApp calls.
+// Stand-in for Prism (not served here): only the BindableBase and DelegateCommand members that ElineApp calls.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -48,6 +48,13 @@ namespace Prism.Commands
         public void Execute(object parameter)
         {
             executeMethod((T)parameter);
+        }
+    }
+
+    public class DelegateCommand : DelegateCommand<object>
+    {
+        public DelegateCommand(Action executeMethod) : base(parameter => executeMethod())
+        {
         }
     }
 }

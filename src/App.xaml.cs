@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace ElineApp
+{
+    public partial class App : Application
+    {
+    }
+}
