@@ -112,6 +112,17 @@ namespace ElineApp.Tests
         }
 
         [Fact]
+        public void UnloadDriverReleasesTheChannelSoTheNextReadConnectsAgain()
+        {
+            context.Connector.Connect();
+
+            context.Connector.UnloadDriver();
+
+            Assert.Throws<ConnectorException>(() => context.Connector.GetBlock(BlockId.Port));
+            Assert.Equal(ResultType.Success, new ReadPortConfigurationCommand().Execute(context).Type);
+        }
+
+        [Fact]
         public void FirmwareBelowTheMinimumIsRefusedUnlessDebug()
         {
             platform.FirmwareVersion = "1.07.17";
