@@ -6,6 +6,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Timers;
 using System.Windows;
+using System.Windows.Threading;
 using ElineApp.model;
 using ElineApp.model.validation;
 using Prism.Commands;
@@ -30,6 +31,8 @@ namespace ElineApp.viewmodels
 
         private readonly Timer timer;
 
+        private readonly Dispatcher dispatcher = Dispatcher.CurrentDispatcher;
+
         public ValuePropertyViewModel(ValueProperty<T> valueproperty)
         {
             this.valueproperty = valueproperty;
@@ -46,8 +49,8 @@ namespace ElineApp.viewmodels
         private void TimerOnElapsed(object sender, ElapsedEventArgs elapsedEventArgs)
         {
             // Clears every error queued for ValueString, including several added by quick repeated
-            // rejections.
-            ClearErrors(("ValueString"));
+            // rejections, on the UI thread that reads them.
+            dispatcher.BeginInvoke(new Action(() => ClearErrors(("ValueString"))));
             timer.Stop();
            
         }
