@@ -130,7 +130,7 @@ namespace ElineApp.access
             log.Debug(string.Format("Get section {0} (id {1})", sectionId, (uint)sectionId));
             byte platformId;
             // Sections are read with block type 19 and blocks with 22, through the same call.
-            return GetData((uint)sectionId, 19, out platformId);
+            return GetData((uint)sectionId, (uint)BlockType.Section, out platformId);
         }
 
         /// <summary>
@@ -142,7 +142,7 @@ namespace ElineApp.access
         {
             log.Debug(string.Format("Get block {0} (id {1})", blockId, (uint)blockId));
             byte platformId;
-            return GetData((uint)blockId, 22, out platformId);
+            return GetData((uint)blockId, (uint)BlockType.Block, out platformId);
         }
 
         /// <summary>
@@ -181,7 +181,7 @@ namespace ElineApp.access
             log.Debug("Get platform id");
             byte platformId;
             // Only the prefix is needed here, so the data returned for id 816 is discarded.
-            GetData(816, 22, out platformId);
+            GetData((uint)BlockId.StationNumber, (uint)BlockType.Block, out platformId);
             return platformId;
         }
 
@@ -233,7 +233,7 @@ namespace ElineApp.access
             try
             {
                 // Uses the same block type 22 that GetBlock reads with.
-                sCommAccess.SComm.PcdWRBDataStream(connection, 22, (uint)blockId, (uint)fullData.Length, fullData, 0, null);
+                sCommAccess.SComm.PcdWRBDataStream(connection, (uint)BlockType.Block, (uint)blockId, (uint)fullData.Length, fullData, 0, null);
             }
             catch (SCommErrorException e)
             {

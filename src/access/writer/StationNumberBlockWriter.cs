@@ -18,7 +18,7 @@ namespace ElineApp.access.writer
         {
             // Data is always 4 bytes, equal to STATION_NUMBER_BLOCK_SIZE, so the reader's size
             // check passes. Bytes 2 and 3 are sent as zero.
-            var block = new Block((short)BlockId.StationNumber, new byte[4]);
+            var block = new Block((short)BlockId.StationNumber, new byte[StationNumberBlock.STATION_NUMBER_BLOCK_SIZE]);
             block.Data[0] = stationNumberBlock.StationNumber;
             block.Data[1] = stationNumberBlock.LastWriter;
             try
