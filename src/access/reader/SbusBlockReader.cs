@@ -25,21 +25,21 @@ namespace ElineApp.access.reader
                 return new BasicResult(ResultType.Fail) { Message = "SBus Block Size is smaller than required" };
             }
 
-            var modbusBlocks = new List<SbusBlock>();
+            var sbusBlocks = new List<SbusBlock>();
             // Each pass reads one 8-byte record, taking the delays from bytes 2-3 and 4-5.
             // Data.Length is expected to be a multiple of 8.
             while (offset < block.Data.Length)
             {
-                var modbusBlock = new SbusBlock
+                var sbusBlock = new SbusBlock
                 {
                     PortId = block.Data[offset],
                     TnDelay = BitConversionHelper.ToInt16(block.Data, offset + 2),
                     TsDelay = BitConversionHelper.ToInt16(block.Data, offset + 4)
                 };
-                modbusBlocks.Add(modbusBlock);
+                sbusBlocks.Add(sbusBlock);
                 offset += SbusBlock.SBUS_BLOCK_SIZE;
             }
-            return new BasicResult(ResultType.Success) { ResultValue = modbusBlocks };
+            return new BasicResult(ResultType.Success) { ResultValue = sbusBlocks };
         }
     }
 }
