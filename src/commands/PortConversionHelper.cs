@@ -18,7 +18,7 @@ namespace ElineApp.commands
             // baud rate or protocol.
             port.AutoBaud.Value = portBlock.AutoBaude;
             port.BaudRate.Select((uint)portBlock.Baudrate);
-            port.Protocol.Select((uint)portBlock.Protocol);
+            port.Protocol.Select(portBlock.Protocol);
         }
 
         public static void StationNumberBlockToPort(StationNumberBlock stationNumberBlock, CommunicationPort port)
