@@ -57,8 +57,8 @@ namespace ElineApp.viewmodels
                 // Leaving Sbus saves the current auto-baud choice before Modbus clears it, so it
                 // can be restored on return.
                 autoBaudCache = this.SbusViewModel.AutoBaud.Value;
-                // Auto-baud is switched off for Modbus; this writes the same setting that line 96
-                // read, hence the save first.
+                // Auto-baud is switched off for Modbus; this writes the same setting that the line
+                // above read, hence the save first.
                 this.ModbusViewModel.AutoBaud.Value = false;
                 this.ActiveProtocolViewModel = this.ModbusViewModel;
             }
